@@ -1,0 +1,180 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Windows.Forms;
+using System.ComponentModel;
+
+namespace FileCollector
+{
+    public class CollectorSettings
+    {
+        protected string targetPath = "";
+
+        public CollectorSettings()
+        {
+
+        }
+
+        public string TargetPath
+        {
+            get
+            {
+                return targetPath;
+            }
+            set
+            {
+                targetPath = value;
+            }
+        }
+
+        public void AddInformation(string Path, bool Positive)
+        {        
+            // Paths are stored in lower case without a trailing backslash, so "C:\Data\" and
+            // "c:\data" are the same entry.
+            Path = Path.ToLower();
+            if(Path.EndsWith(@"\"))
+                Path = Path.Substring(0, Path.Length-1);	
+            foreach(CEntry Entry in Entries)
+                if(Entry.Path==Path)
+                {               
+                    // Unticking a path that had a positive entry removes it, so the path falls
+                    // back to the rule of its nearest ancestor.
+                    if(Entry.Positive && !Positive)
+                        Entries.Remove(Entry);
+                    else
+                        Entry.Positive = Positive;
+                    return;
+                }
+
+            // A path with no entry yet gets a new one, whichever way it was ticked.
+            Entries.Add(new CEntry(Path,Positive));
+        }
+               
+        public bool CheckPath(string Path)
+        {
+            return CheckPath(Path, null);
+        }
+
+        /// <summary>
+        /// An exact entry wins; otherwise the longest entry that is a parent folder decides, e.g.
+        /// "c:\a" false beats "c:" true for "c:\a\b". No match gives false.
+        /// </summary>
+        protected bool CheckPath(string Path, CEntry Ignore)
+        {
+            Path = Path.ToLower();
+            string GoalString = "";
+            bool GoalValue = false;
+            foreach(CEntry Entry in Entries)
+            {	
+                // Comparison Paths are lower case now.
+                if(ReferenceEquals(Entry,Ignore))
+                    continue;
+                if(Path==Entry.Path)
+                    return Entry.Positive;
+                if(Path.StartsWith(Entry.Path+@"\") && Entry.Path.Length>GoalString.Length)
+                {
+                    GoalString = Entry.Path;
+                    GoalValue = Entry.Positive;
+                }
+            }
+            return GoalValue;
+        }
+
+        
+
+        /// <summary>
+        /// An entry that gives the same answer as its ancestors would without it is redundant and
+        /// removed.
+        /// </summary>
+        public void CleanUp()
+        {
+            ArrayList Temp = new ArrayList();
+            foreach(CEntry Entry in Entries)
+            {
+                if(CheckPath(Entry.Path, Entry) == Entry.Positive)
+                    Temp.Add(Entry);
+            }
+            // Removal runs in a second loop because Entries cannot change while it is being
+            // enumerated.
+            foreach(CEntry Entry in Temp)
+                Entries.Remove(Entry);
+        }
+
+        public string GetHighestContaining(string Path)
+        {
+            Path = Path.ToLower();
+            string Final = Path;
+            foreach(CEntry Entry in Entries)
+            {
+                if(!Entry.Positive)
+                    continue;
+                // Finds the shortest positive entry above Path, so the outermost ticked ancestor
+                // wins.
+                if(Path.StartsWith(Entry.Path+@"\") && Entry.Path.Length<Final.Length)				
+                    Final = Entry.Path;			
+            }
+            // "c:" comes back as "c:\" so it names the drive root rather than the current folder
+            // on that drive.
+            if(Final.Length==2)
+                return Final+"\\";
+            else
+            {
+                // The parent of the chosen path is returned, e.g. "c:\a\b" gives "c:\a" and "c:\a"
+                // gives "c:\".
+                string Parent = Final.Substring(0,Final.LastIndexOf(@"\"));
+                return Parent.Length==2 ? Parent+"\\" : Parent;
+            }
+        }
+      
+        protected ArrayList entries = new ArrayList();
+        [Browsable(false)]
+        public IList Entries
+        {
+            get
+            { 
+                return entries;
+            }
+        }
+
+        public class CEntry
+        {
+            public string Path;
+            public bool Positive;
+
+            public CEntry(string Pa, bool Po)
+            {
+                Path = Pa;
+                Positive = Po;
+            }
+        }
+
+        public void Save(string Filename)
+        {
+            BinaryWriter BR = new BinaryWriter(File.OpenWrite(Filename));
+            // Layout: target path, entry count, then path and flag for each entry; Read takes them
+            // in the same order.
+            BR.Write(TargetPath);
+            BR.Write(Entries.Count);
+            foreach(CEntry Entry in Entries)
+            {
+                BR.Write(Entry.Path);
+                BR.Write(Entry.Positive);
+            }
+            BR.Flush();
+            BR.Close();
+        }
+
+        public void Read(string Filename)
+        {
+            BinaryReader BR = new BinaryReader(File.OpenRead(Filename));
+            TargetPath = BR.ReadString();
+            // Entries are replaced, not merged, with those from the file.
+            Entries.Clear();
+            int L = BR.ReadInt32();
+            for(int q=0;q<L;q++)            
+                Entries.Add(new CEntry(BR.ReadString(),BR.ReadBoolean()));            
+            BR.Close();
+        }
+          
+    }
+}
