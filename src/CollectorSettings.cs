@@ -10,6 +10,9 @@ namespace FileCollector
     {
         protected string targetPath = "";
 
+        // The host's folder separator, "\" on Windows and "/" here.
+        static readonly string Sep = System.IO.Path.DirectorySeparatorChar.ToString();
+
         public CollectorSettings()
         {
 
@@ -29,13 +32,12 @@ namespace FileCollector
 
         public void AddInformation(string Path, bool Positive)
         {        
-            // Paths are stored in lower case without a trailing backslash, so "C:\Data\" and
-            // "c:\data" are the same entry.
-            Path = Path.ToLower();
-            if(Path.EndsWith(@"\"))
+            // Paths are stored without a trailing separator and matched without regard to case, so
+            // "C:\Data\" and "c:\data" are the same entry; the root "/" is stored as "".
+            if(Path.EndsWith(Sep))
                 Path = Path.Substring(0, Path.Length-1);	
             foreach(CEntry Entry in Entries)
-                if(Entry.Path==Path)
+                if(String.Equals(Entry.Path, Path, StringComparison.OrdinalIgnoreCase))
                 {               
                     // Unticking a path that had a positive entry removes it, so the path falls
                     // back to the rule of its nearest ancestor.
@@ -61,17 +63,16 @@ namespace FileCollector
         /// </summary>
         protected bool CheckPath(string Path, CEntry Ignore)
         {
-            Path = Path.ToLower();
             string GoalString = "";
             bool GoalValue = false;
             foreach(CEntry Entry in Entries)
             {	
-                // Comparison Paths are lower case now.
                 if(ReferenceEquals(Entry,Ignore))
                     continue;
-                if(Path==Entry.Path)
+                if(String.Equals(Path, Entry.Path, StringComparison.OrdinalIgnoreCase))
                     return Entry.Positive;
-                if(Path.StartsWith(Entry.Path+@"\") && Entry.Path.Length>GoalString.Length)
+                // ">=" lets the root entry "" win over no match, whose GoalString is "" too.
+                if(Path.StartsWith(Entry.Path+Sep, StringComparison.OrdinalIgnoreCase) && Entry.Path.Length>=GoalString.Length)
                 {
                     GoalString = Entry.Path;
                     GoalValue = Entry.Positive;
@@ -102,7 +103,6 @@ namespace FileCollector
 
         public string GetHighestContaining(string Path)
         {
-            Path = Path.ToLower();
             string Final = Path;
             foreach(CEntry Entry in Entries)
             {
@@ -110,19 +110,19 @@ namespace FileCollector
                     continue;
                 // Finds the shortest positive entry above Path, so the outermost ticked ancestor
                 // wins.
-                if(Path.StartsWith(Entry.Path+@"\") && Entry.Path.Length<Final.Length)				
+                if(Path.StartsWith(Entry.Path+Sep, StringComparison.OrdinalIgnoreCase) && Entry.Path.Length<Final.Length)				
                     Final = Entry.Path;			
             }
-            // "c:" comes back as "c:\" so it names the drive root rather than the current folder
-            // on that drive.
-            if(Final.Length==2)
-                return Final+"\\";
+            // A root holds no separator, "c:" or "" for "/", and comes back with one, so "c:" names
+            // the drive root rather than the current folder on that drive.
+            if(Final.IndexOf(Sep)<0)
+                return Final+Sep;
             else
             {
-                // The parent of the chosen path is returned, e.g. "c:\a\b" gives "c:\a" and "c:\a"
-                // gives "c:\".
-                string Parent = Final.Substring(0,Final.LastIndexOf(@"\"));
-                return Parent.Length==2 ? Parent+"\\" : Parent;
+                // The parent of the chosen path is returned, e.g. "c:\a\b" gives "c:\a", "c:\a"
+                // gives "c:\" and "/srv" gives "/".
+                string Parent = Final.Substring(0,Final.LastIndexOf(Sep));
+                return Parent.IndexOf(Sep)<0 ? Parent+Sep : Parent;
             }
         }
       

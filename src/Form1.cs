@@ -419,10 +419,10 @@ namespace FileCollector
                 Run=false;
                 foreach(TreeNode TN in TNC)
                 {
-                    S = ((FileSystemInfo)TN.Tag).FullName;
-                    // A node is entered when the path lies below it; drive roots such as "c:\"
-                    // have length 3 and are matched by drive letter alone.
-                    if(Path.StartsWith(S.ToLower()+"\\") || (S.Length==3 && Path[0]==S.ToLower()[0]))
+                    S = ((FileSystemInfo)TN.Tag).FullName.ToLower().TrimEnd(System.IO.Path.DirectorySeparatorChar);
+                    // A node is entered when the path lies below it; roots such as "c:\" and "/"
+                    // hold no separator once it is trimmed and are entered for any path on them.
+                    if(Path.StartsWith(S+System.IO.Path.DirectorySeparatorChar) || (S.IndexOf(System.IO.Path.DirectorySeparatorChar)<0 && Path.StartsWith(S)))
                     {
                         Run = true;
                         // Expanding fills the node through BeforeExpand, so its children exist
@@ -458,10 +458,10 @@ namespace FileCollector
                 if(CS.CheckPath(DI.FullName))
                 { 
                      try{
-                         if(!Directory.Exists(Target.FullName + @"\" + DI.Name))
-                                Directory.CreateDirectory(Target.FullName + @"\" + DI.Name);
+                         if(!Directory.Exists(Target.FullName + Path.DirectorySeparatorChar + DI.Name))
+                                Directory.CreateDirectory(Target.FullName + Path.DirectorySeparatorChar + DI.Name);
                      
-                         Target2 = new DirectoryInfo(Target.FullName + @"\" + DI.Name);
+                         Target2 = new DirectoryInfo(Target.FullName + Path.DirectorySeparatorChar + DI.Name);
                          // Attributes are reset before the times are set, then copied over from
                          // the source last.
                          Target2.Attributes = FileAttributes.Directory;
@@ -473,8 +473,8 @@ namespace FileCollector
                          RecCopy(DI, Target2);
                      }catch
                      {
-                         Console.WriteLine("Error creating directory {0}!",Target.FullName + @"\" + DI.Name);
-                         Errors.Add(Target.FullName + @"\" + DI.Name);
+                         Console.WriteLine("Error creating directory {0}!",Target.FullName + Path.DirectorySeparatorChar + DI.Name);
+                         Errors.Add(Target.FullName + Path.DirectorySeparatorChar + DI.Name);
                      }
                 }
             }
@@ -483,7 +483,7 @@ namespace FileCollector
             foreach(FileInfo FI in Files)
             {
                 if(CS.CheckPath(FI.FullName))
-                    ShellCopyBuffer.Add(FI.FullName,Target.FullName + @"\" + FI.Name);
+                    ShellCopyBuffer.Add(FI.FullName,Target.FullName + Path.DirectorySeparatorChar + FI.Name);
             }
         }
         
