@@ -81,7 +81,17 @@ namespace FileCollector
             return GoalValue;
         }
 
-        
+        /// <summary>
+        /// True when a positive entry lies below Path, so a copy must walk into Path even where
+        /// Path itself is not selected.
+        /// </summary>
+        public bool HasPositiveBelow(string Path)
+        {
+            foreach(CEntry Entry in Entries)
+                if(Entry.Positive && Entry.Path.StartsWith(Path+Sep, StringComparison.OrdinalIgnoreCase))
+                    return true;
+            return false;
+        }
 
         /// <summary>
         /// An entry that gives the same answer as its ancestors would without it is redundant and

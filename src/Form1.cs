@@ -453,9 +453,9 @@ namespace FileCollector
             DirectoryInfo Target2;
             foreach(DirectoryInfo DI in Dirs)
             {
-                // Only folders the rules select are created, but the rules may still pick items
-                // deeper down.
-                if(CS.CheckPath(DI.FullName))
+                // Only folders the rules select, or that hold a selected item deeper down, are
+                // created and walked.
+                if(CS.CheckPath(DI.FullName) || CS.HasPositiveBelow(DI.FullName))
                 { 
                      try{
                          if(!Directory.Exists(Target.FullName + Path.DirectorySeparatorChar + DI.Name))

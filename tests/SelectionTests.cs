@@ -9,16 +9,17 @@ namespace FileCollector.Tests
         string Dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 
         /// <summary>
-        /// Makes Data (a.txt, Sub/B.txt, skip/s.txt), Other/x.txt, top.txt and out/old.txt under
-        /// Dir, and saves a selection that ticks Data, unticks Data/skip and targets out.
+        /// Makes Data (a.txt, Sub/B.txt, skip/s.txt, skip/keep/k.txt), Other/x.txt, top.txt and
+        /// out/old.txt under Dir, and saves a selection that ticks Data, unticks Data/skip, ticks
+        /// Data/skip/keep again and targets out.
         /// </summary>
         string MakeSelection(bool WithEntries)
         {
             Directory.CreateDirectory(Path.Combine(Dir, "Data/Sub"));
-            Directory.CreateDirectory(Path.Combine(Dir, "Data/skip"));
+            Directory.CreateDirectory(Path.Combine(Dir, "Data/skip/keep"));
             Directory.CreateDirectory(Path.Combine(Dir, "Other"));
             Directory.CreateDirectory(Path.Combine(Dir, "out"));
-            foreach(string F in new[]{"Data/a.txt", "Data/Sub/B.txt", "Data/skip/s.txt", "Other/x.txt", "top.txt", "out/old.txt"})
+            foreach(string F in new[]{"Data/a.txt", "Data/Sub/B.txt", "Data/skip/s.txt", "Data/skip/keep/k.txt", "Other/x.txt", "top.txt", "out/old.txt"})
                 File.WriteAllText(Path.Combine(Dir, F), F);
             CollectorSettings CS = new CollectorSettings();
             CS.TargetPath = Path.Combine(Dir, "out");
@@ -26,6 +27,7 @@ namespace FileCollector.Tests
             {
                 CS.AddInformation(Path.Combine(Dir, "Data"), true);
                 CS.AddInformation(Path.Combine(Dir, "Data/skip"), false);
+                CS.AddInformation(Path.Combine(Dir, "Data/skip/keep"), true);
             }
             string File1 = Path.Combine(Dir, "sel.fc");
             CS.Save(File1);
@@ -44,7 +46,8 @@ namespace FileCollector.Tests
             Assert.True(Copied("Data/a.txt"));
             Assert.Equal("Data/Sub/B.txt", File.ReadAllText(Path.Combine(Dir, "out/Data/Sub/B.txt")));
             Assert.False(Copied("old.txt"));
-            Assert.False(Copied("Data/skip"));
+            Assert.False(Copied("Data/skip/s.txt"));
+            Assert.True(Copied("Data/skip/keep/k.txt"));
             Assert.False(Copied("Other"));
             Assert.False(Copied("top.txt"));
             Directory.Delete(Dir, true);
