@@ -419,6 +419,9 @@ namespace FileCollector
                 Run=false;
                 foreach(TreeNode TN in TNC)
                 {
+                    // A folder that could not be listed keeps its placeholder, which has no Tag.
+                    if(TN.Tag==null)
+                        continue;
                     S = ((FileSystemInfo)TN.Tag).FullName.ToLower().TrimEnd(System.IO.Path.DirectorySeparatorChar);
                     // A node is entered when the path lies below it; roots such as "c:\" and "/"
                     // hold no separator once it is trimmed and are entered for any path on them.
