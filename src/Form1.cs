@@ -504,6 +504,7 @@ namespace FileCollector
 
         private void Start()
         {
+            Errors = new ArrayList();
             // The target folder is cleared before each copy; if deleting fails or the folder still
             // exists, nothing is copied.
             if(Directory.Exists(CS.TargetPath))
@@ -515,7 +516,6 @@ namespace FileCollector
             ArrayList usedDirs = new ArrayList();
                         
             ShellCopyBuffer.Init();
-            Errors = new ArrayList();
             string TempS;
             foreach(CollectorSettings.CEntry Entry in CS.Entries)
             {
@@ -621,12 +621,16 @@ namespace FileCollector
             try
             {
                 Cursor = Cursors.WaitCursor;
-                // Cursor reset is skipped if Start throws.
                 Start();
-                Cursor = Cursors.Default;
+                // Folders that could not be made are skipped with all they hold, so they are listed.
+                if(Errors.Count>0)
+                    MessageBox.Show("Error creating directory:\n" + String.Join("\n", (string[])Errors.ToArray(typeof(string))));
             }catch
             {
                 MessageBox.Show("Internal error. Check Settings.");
+            }finally
+            {
+                Cursor = Cursors.Default;
             }
         }
 

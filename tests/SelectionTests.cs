@@ -90,5 +90,39 @@ namespace FileCollector.Tests
             Assert.False(Copied("old.txt"));
             Directory.Delete(Dir, true);
         }
+
+        [Fact]
+        public void CopyShowsTheFoldersItCouldNotMake()
+        {
+            string File1 = MakeSelection(true);
+            // Data holds a folder just short of the longest path the host takes, which out's
+            // copy of it passes.
+            string Deep = Path.Combine(Dir, "Data");
+            while(Deep.Length<4094)
+                Deep = Path.Combine(Deep, new string('d', System.Math.Min(250, 4093-Deep.Length)));
+            Directory.CreateDirectory(Deep);
+            bool Shown = false;
+            using(Form1 F = new Form1(new[]{File1}))
+            using(Timer T = new Timer())
+            {
+                F.Show();
+                T.Interval = 100;
+                T.Tick += delegate
+                {
+                    foreach(Form Box in new System.Collections.ArrayList(Application.OpenForms))
+                        if(Box!=F)
+                        {
+                            Shown = true;
+                            Box.Close();
+                        }
+                };
+                T.Start();
+                ((Button)F.Controls["bStart"]).PerformClick();
+                F.Close();
+            }
+            Assert.True(Shown);
+            Assert.True(Copied("Data/a.txt"));
+            Directory.Delete(Dir, true);
+        }
     }
 }
