@@ -401,6 +401,7 @@ namespace FileCollector
             {
                 Temp = BuildTreeNode(S, ilMain);
                 Temp.Tag = new DirectoryInfo(S);
+                RecursiveSetCheck(Temp);
                 // Drives get a placeholder child so the expand box shows before their contents are
                 // read.
                 Temp.Nodes.Add("DUMMY");
