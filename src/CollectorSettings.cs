@@ -160,30 +160,34 @@ namespace FileCollector
 
         public void Save(string Filename)
         {
-            BinaryWriter BR = new BinaryWriter(File.OpenWrite(Filename));
-            // Layout: target path, entry count, then path and flag for each entry; Read takes them
-            // in the same order.
-            BR.Write(TargetPath);
-            BR.Write(Entries.Count);
-            foreach(CEntry Entry in Entries)
+            using(BinaryWriter BR = new BinaryWriter(File.OpenWrite(Filename)))
             {
-                BR.Write(Entry.Path);
-                BR.Write(Entry.Positive);
+                // Layout: target path, entry count, then path and flag for each entry; Read takes
+                // them in the same order.
+                BR.Write(TargetPath);
+                BR.Write(Entries.Count);
+                foreach(CEntry Entry in Entries)
+                {
+                    BR.Write(Entry.Path);
+                    BR.Write(Entry.Positive);
+                }
+                BR.Flush();
             }
-            BR.Flush();
-            BR.Close();
         }
 
         public void Read(string Filename)
         {
-            BinaryReader BR = new BinaryReader(File.OpenRead(Filename));
-            TargetPath = BR.ReadString();
-            // Entries are replaced, not merged, with those from the file.
-            Entries.Clear();
-            int L = BR.ReadInt32();
-            for(int q=0;q<L;q++)            
-                Entries.Add(new CEntry(BR.ReadString(),BR.ReadBoolean()));            
-            BR.Close();
+            using(BinaryReader BR = new BinaryReader(File.OpenRead(Filename)))
+            {
+                string Target = BR.ReadString();
+                ArrayList Read = new ArrayList();
+                int L = BR.ReadInt32();
+                for(int q=0;q<L;q++)
+                    Read.Add(new CEntry(BR.ReadString(),BR.ReadBoolean()));
+                // Entries are replaced, not merged, with those from the file, once all of it is read.
+                TargetPath = Target;
+                entries = Read;
+            }
         }
           
     }
