@@ -184,7 +184,8 @@ namespace FileCollector
                 int L = BR.ReadInt32();
                 for(int q=0;q<L;q++)
                     Read.Add(new CEntry(BR.ReadString(),BR.ReadBoolean()));
-                // Entries are replaced, not merged, with those from the file, once all of it is read.
+                // Entries are replaced, not merged, with those from the file, once all of it is
+                // read.
                 TargetPath = Target;
                 entries = Read;
             }
