@@ -20,7 +20,7 @@ namespace FileCollector
         private System.Windows.Forms.MenuItem miSave;
         private System.Windows.Forms.MenuItem menuItem4;
         private System.Windows.Forms.MenuItem miExit;
-        private System.Windows.Forms.MenuItem miCleanUp;
+        private System.Windows.Forms.MenuItem miHelp;
         private System.Windows.Forms.OpenFileDialog openFileDialog1;
         private System.Windows.Forms.SaveFileDialog saveFileDialog1;
 		private System.Windows.Forms.TreeView tvMain;
@@ -134,7 +134,7 @@ namespace FileCollector
 			this.miSaveAs = new System.Windows.Forms.MenuItem();
 			this.menuItem4 = new System.Windows.Forms.MenuItem();
 			this.miExit = new System.Windows.Forms.MenuItem();
-			this.miCleanUp = new System.Windows.Forms.MenuItem();
+			this.miHelp = new System.Windows.Forms.MenuItem();
 			this.openFileDialog1 = new System.Windows.Forms.OpenFileDialog();
 			this.saveFileDialog1 = new System.Windows.Forms.SaveFileDialog();
 			this.tvMain = new System.Windows.Forms.TreeView();
@@ -154,7 +154,7 @@ namespace FileCollector
 			// 
 			this.mMain.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
 																				  this.menuItem1,
-																				  this.miCleanUp});
+																				  this.miHelp});
 			// 
 			// menuItem1
 			// 
@@ -203,11 +203,11 @@ namespace FileCollector
 			this.miExit.Text = "Exit";
 			this.miExit.Click += new System.EventHandler(this.miExit_Click);
 			// 
-			// miCleanUp
+			// miHelp
 			// 
-			this.miCleanUp.Index = 1;
-			this.miCleanUp.Text = "Help";
-			this.miCleanUp.Click += new System.EventHandler(this.miCleanUp_Click);
+			this.miHelp.Index = 1;
+			this.miHelp.Text = "Help";
+			this.miHelp.Click += new System.EventHandler(this.miHelp_Click);
 			// 
 			// openFileDialog1
 			// 
@@ -562,7 +562,7 @@ namespace FileCollector
             Close();
         }
 
-        private void miCleanUp_Click(object sender, System.EventArgs e)
+        private void miHelp_Click(object sender, System.EventArgs e)
         {
             System.Diagnostics.Process.Start("iexplore.exe", "http://www.converter-tools.example");
         }
