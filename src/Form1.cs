@@ -517,20 +517,20 @@ namespace FileCollector
             ArrayList usedDirs = new ArrayList();
                         
             ShellCopyBuffer.Init();
-            string TempS;
+            string SourceDir;
             foreach(CollectorSettings.CEntry Entry in CS.Entries)
             {
                 if(Entry.Positive)
                 {
                     // Each ticked entry is copied from the parent of its outermost ticked
                     // ancestor, e.g. "c:\a\b" under ticked "c:\a" walks from "c:\".
-                    TempS = CS.GetHighestContaining(Entry.Path);
+                    SourceDir = CS.GetHighestContaining(Entry.Path);
                     // Walks that start at the same folder are made only once, so items are not
                     // queued twice.
-                    if(!usedDirs.Contains(TempS))
+                    if(!usedDirs.Contains(SourceDir))
                     {
-                        RecCopy(new DirectoryInfo(TempS), TargetInfo);
-                        usedDirs.Add(TempS);
+                        RecCopy(new DirectoryInfo(SourceDir), TargetInfo);
+                        usedDirs.Add(SourceDir);
                     }
                     
                 }
