@@ -160,18 +160,18 @@ namespace FileCollector
 
         public void Save(string Filename)
         {
-            using(BinaryWriter BR = new BinaryWriter(File.OpenWrite(Filename)))
+            using(BinaryWriter BW = new BinaryWriter(File.OpenWrite(Filename)))
             {
                 // Layout: target path, entry count, then path and flag for each entry; Read takes
                 // them in the same order.
-                BR.Write(TargetPath);
-                BR.Write(Entries.Count);
+                BW.Write(TargetPath);
+                BW.Write(Entries.Count);
                 foreach(CEntry Entry in Entries)
                 {
-                    BR.Write(Entry.Path);
-                    BR.Write(Entry.Positive);
+                    BW.Write(Entry.Path);
+                    BW.Write(Entry.Positive);
                 }
-                BR.Flush();
+                BW.Flush();
             }
         }
 
